@@ -1,0 +1,33 @@
+using System.Net;
+using System.Windows.Forms;
+
+namespace Fenvato.Utilities
+{
+	////////////////////////////////////////////////////////////
+	public static class App
+	{
+		////////////////////////////////////////////////////////////
+		private static readonly WebRequest Request = WebRequest.Create("http://updates.example/");
+		/// <summary>
+		/// The request runs once, when App is first touched. If it throws, every later use of App
+		/// throws TypeInitializationException.
+		/// </summary>
+		private static readonly HttpWebResponse Response = (HttpWebResponse)Request.GetResponse();
+
+		/// <summary>
+		/// This reflects the single startup response and is never refreshed.
+		/// </summary>
+		public static bool CanConnect
+			{ get => Response.StatusCode == HttpStatusCode.OK; }
+
+		/// <summary>
+		/// Each read downloads again and parses the body as a version. Returns 0.0.0 when
+		/// CanConnect is false.
+		/// </summary>
+		public static SemVer UploadVersion
+			{ get => CanConnect ? new SemVer(new WebClient().DownloadString("http://updates.example/files/fosse/")) : SemVer.Empty; }
+
+		public static SemVer CurrentVersion
+			{ get => new SemVer(Application.ProductVersion); }
+	}
+}
