@@ -33,6 +33,25 @@ namespace Fenvato.Fallout
                 MrHandies = ((JArray)Json.vault.LunchBoxesByType).Count(x => (int)x == 1),
             };
         }
+
+        /// <summary>
+        /// Writes Resources back where LoadResources reads them. Lunch boxes and Mr Handies are
+        /// rewritten as that many entries of 0 and 1; entries of other types are kept.
+        /// </summary>
+        public void SaveResources()
+        {
+            Json.vault.storage.resources.Nuka = Resources.Caps;
+            Json.vault.storage.resources.Energy = Resources.Energy;
+            Json.vault.storage.resources.Food = Resources.Food;
+            Json.vault.storage.resources.Water = Resources.Water;
+            Json.vault.storage.resources.StimPack = Resources.Stimpaks;
+            Json.vault.storage.resources.RadAway = Resources.RadAway;
+
+            var others = ((JArray)Json.vault.LunchBoxesByType).Select(x => (int)x).Where(x => x != 0 && x != 1);
+            Json.vault.LunchBoxesByType = new JArray(others
+                .Concat(Enumerable.Repeat(0, Resources.LunchBoxes))
+                .Concat(Enumerable.Repeat(1, Resources.MrHandies)));
+        }
         #endregion
     }
 }

@@ -2,11 +2,6 @@ using System.IO;
 using System.IO.Compression;
 using Fenvato;
 using Fenvato.Cryptography;
-using Fenvato.Extensions;
-using Fenvato.Extensions.NET;
-using Fenvato.Gaming;
-using Fenvato.IO;
-using Fenvato.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -19,10 +19,6 @@ namespace Fenvato.Fallout {
         /// </summary>
         private const string key = "PlayerData";
 
-        private dynamic _json;
-
-        public dynamic Json { get; set; }
-
         public List<Dweller> Dwellers { get; } =
             new List<Dweller>();
 

@@ -2,7 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.IO;
-using Fenvato.Ini.Model;
+using IniParser;
+using IniParser.Model;
 
 namespace Fenvato.Ini
 {

@@ -1,8 +1,8 @@
 using System;
 using System.IO;
-using Fenvato.Ini.Model;
-using Fenvato.Ini.Model.Formatting;
-using Fenvato.Ini.Parser;
+using IniParser.Model;
+using IniParser.Model.Formatting;
+using IniParser.Parser;
 
 namespace Fenvato.Ini
 {

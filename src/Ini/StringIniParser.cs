@@ -1,6 +1,6 @@
 using System;
-using Fenvato.Ini.Model;
-using Fenvato.Ini.Parser;
+using IniParser.Model;
+using IniParser.Parser;
 
 namespace Fenvato.Ini
 {
