@@ -1,5 +1,7 @@
 using System.Linq;
 using System.Windows.Forms;
+using Fenvato.Controls;
+using Fenvato.Fallout;
 using Fenvato.Forms;
 using Xunit;
 
@@ -35,6 +37,50 @@ namespace Fenvato.Tests
                 Assert.True(Find<ToolStripMenuItem>(form, "saveMenuItem").Enabled);
                 Assert.True(Find<ToolStripMenuItem>(form, "saveAsMenuItem").Enabled);
                 Assert.Contains("vault.json", form.Text);
+            }
+        }
+
+        [Fact]
+        public void EditsInTheWindowAreWhatSaveWrites()
+        {
+            var file = SaveFileTests.CopyOfSample();
+            using (var form = new MainForm(file))
+            {
+                form.Show();
+                Find<TextBox>(form, "vaultNameTextBox").Text = "202";
+                Find<NumericUpDown>(form, "capsUpDown").Value = 4321;
+                var list = Find<LogicList>(form, "dwellerList");
+                list.Items[1].Selected = true;
+                Find<TextBox>(form, "firstNameTextBox").Text = "Bo";
+                Find<NumericUpDown>(form, "sUpDown").Value = 8;
+                Assert.Equal("Bo Kale", list.Items[1].Text);
+
+                Find<ToolStripMenuItem>(form, "saveMenuItem").PerformClick();
+            }
+
+            var saved = new SaveFile(file);
+            Assert.Equal("202", saved.VaultName);
+            Assert.Equal(4321.0, saved.Resources.Caps);
+            Assert.Equal(640.25, saved.Resources.Energy);
+            Assert.Equal(new[] { "Ada", "Bo" }, saved.Dwellers.Select(d => d.FirstName));
+            Assert.Equal(8, saved.Dwellers[1].Special.S.Level);
+            Assert.Equal(6, saved.Dwellers[1].Special.P.Level);
+            Assert.Equal(3, saved.Dwellers[0].Special.S.Level);
+        }
+
+        [Fact]
+        public void MaxSpecialShowsTenForTheSelectedDweller()
+        {
+            using (var form = new MainForm(SaveFileTests.Sample))
+            {
+                form.Show();
+                var maxSpecial = Find<ToolStripMenuItem>(form, "maxSpecialMenuItem");
+                Assert.False(maxSpecial.Enabled);
+
+                Find<LogicList>(form, "dwellerList").Items[0].Selected = true;
+                maxSpecial.PerformClick();
+
+                Assert.All("special", stat => Assert.Equal(10, Find<NumericUpDown>(form, stat + "UpDown").Value));
             }
         }
     }

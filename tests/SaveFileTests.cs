@@ -87,5 +87,22 @@ namespace Fenvato.Tests
             Assert.Equal(new[] { 2, 0, 1, 1, 1 }, ((JArray)save.Json.vault.LunchBoxesByType).Select(x => (int)x));
             Assert.Equal(99.0, (double)save.Json.vault.storage.resources.Nuka);
         }
+
+        [Fact]
+        public void ExportedDwellerImportsWithTheNextFreeId()
+        {
+            var file = SaveFileTests.CopyOfSample();
+            var exported = Path.ChangeExtension(file, ".ada.json");
+            var save = new SaveFile(file);
+
+            save.ExportDweller(exported, 1);
+            save.ImportDweller(exported);
+
+            Assert.Equal(new[] { 1, 4, 5 }, save.Dwellers.Select(d => d.Id));
+            var imported = save.Dwellers[2];
+            Assert.Equal("Ada Moss", imported.FirstName + " " + imported.LastName);
+            Assert.Equal(5, imported.Special.C.Level);
+            Assert.Equal("jumpsuit", imported.Outfit.Id);
+        }
     }
 }
