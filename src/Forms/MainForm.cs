@@ -1,9 +1,12 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Fenvato.Controls;
 using Fenvato.Fallout;
+using Fenvato.Utilities;
 
 namespace Fenvato.Forms
 {
@@ -17,6 +20,7 @@ namespace Fenvato.Forms
         private const string SaveFilter = "Vault save (*.sav)|*.sav|Vault JSON (*.json)|*.json";
         private const string DwellerFilter = "Dweller JSON (*.json)|*.json";
         private const int RowHeight = 26;
+        private const string UpdatePage = "http://updates.example/files/fosse/";
 
         private readonly SaveFile _save = new SaveFile();
 
@@ -43,6 +47,7 @@ namespace Fenvato.Forms
         private ComboBox genderComboBox;
         private NumericUpDown happinessUpDown, healthUpDown, radiationUpDown;
         private NumericUpDown[] specialUpDowns;
+        private LogicLink updateLink;
 
         public MainForm()
         {
@@ -140,6 +145,10 @@ namespace Fenvato.Forms
                 upDown.DecimalPlaces = 2;
             dwellerPanel.Enabled = false;
 
+            updateLink = new LogicLink { Name = "updateLink", Location = new Point(8, 440), AutoSize = true, Visible = false };
+            updateLink.Click += (sender, e) => Process.Start(UpdatePage);
+            Controls.Add(updateLink);
+
             Controls.Add(menuStrip);
             MainMenuStrip = menuStrip;
             ClientSize = new Size(800, 464);
@@ -201,6 +210,34 @@ namespace Fenvato.Forms
         private static string FullName(Dweller dweller)
         {
             return dweller.FirstName + " " + dweller.LastName;
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            // The update site is asked off the window's thread, so a missing site holds nothing up.
+            Task.Run(() => CheckForUpdate());
+        }
+
+        /// <summary>
+        /// Shows the update link when the update site publishes a newer version than this one.
+        /// </summary>
+        private void CheckForUpdate()
+        {
+            try
+            {
+                var published = App.UploadVersion;
+                if (published > App.CurrentVersion)
+                    BeginInvoke(new Action(() =>
+                    {
+                        updateLink.Text = "Version " + published + " is available";
+                        updateLink.Visible = true;
+                    }));
+            }
+            catch (TypeInitializationException)
+            {
+                // App could not reach the update site: the editor works as before.
+            }
         }
 
         private void OnOpen(object sender, EventArgs e)
