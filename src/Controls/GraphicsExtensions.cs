@@ -270,6 +270,9 @@ namespace Fenvato.Controls
 
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
 
+            // Set once the cut modes have shortened the text, and kept across passes.
+            bool wasCut = false;
+
             // Left only by break or return. The resize modes may change mode and loop again, and
             // the cut modes drop a character per pass.
             while (true)
@@ -283,7 +286,6 @@ namespace Fenvato.Controls
                 // charsFit and linesFit, measured against the full rectangle, drive every mode
                 // below.
                 var strSizeOverflow = g.MeasureString(text, font, rect.Size, StringFormat.GenericDefault, out charsFit, out linesFit);
-                bool wasCut = false;
 
                 // All or nothing: an empty rectangle is returned and nothing is drawn when the
                 // text needs more than one line or does not fully fit.
