@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Fenvato.Controls;
@@ -69,16 +70,16 @@ namespace Fenvato.Forms
         private void InitializeComponent()
         {
             saveMenuItem = new ToolStripMenuItem("&Save", null, (sender, e) => _save.Save(), "saveMenuItem")
-                { ShortcutKeys = Keys.Control | Keys.S, Enabled = false };
-            saveAsMenuItem = new ToolStripMenuItem("Save &As...", null, OnSaveAs, "saveAsMenuItem") { Enabled = false };
-            maxSpecialMenuItem = new ToolStripMenuItem("&Max SPECIAL", null, OnMaxSpecial, "maxSpecialMenuItem") { Enabled = false };
-            exportDwellerMenuItem = new ToolStripMenuItem("&Export dweller...", null, OnExportDweller, "exportDwellerMenuItem") { Enabled = false };
+                { ShortcutKeys = Keys.Control | Keys.S };
+            saveAsMenuItem = new ToolStripMenuItem("Save &As...", null, OnSaveAs, "saveAsMenuItem");
+            maxSpecialMenuItem = new ToolStripMenuItem("&Max SPECIAL", null, OnMaxSpecial, "maxSpecialMenuItem");
+            exportDwellerMenuItem = new ToolStripMenuItem("&Export dweller...", null, OnExportDweller, "exportDwellerMenuItem");
             dwellerMenuItem = new ToolStripMenuItem("&Dweller", null, new ToolStripItem[]
             {
                 maxSpecialMenuItem,
                 new ToolStripMenuItem("&Import dweller...", null, OnImportDweller, "importDwellerMenuItem"),
                 exportDwellerMenuItem
-            }) { Name = "dwellerMenuItem", Enabled = false };
+            }) { Name = "dwellerMenuItem" };
 
             menuStrip = new MenuStrip { Name = "menuStrip" };
             menuStrip.Items.Add(new ToolStripMenuItem("&File", null, new ToolStripItem[]
@@ -143,7 +144,6 @@ namespace Fenvato.Forms
             }
             foreach (var upDown in new[] { energyUpDown, foodUpDown, waterUpDown, happinessUpDown, healthUpDown, radiationUpDown })
                 upDown.DecimalPlaces = 2;
-            dwellerPanel.Enabled = false;
 
             updateLink = new LogicLink { Name = "updateLink", Location = new Point(8, 440), AutoSize = true, Visible = false };
             updateLink.Click += (sender, e) => Process.Start(UpdatePage);
@@ -157,6 +157,7 @@ namespace Fenvato.Forms
             StartPosition = FormStartPosition.CenterScreen;
             Text = Title;
             ShowSaveEnabled(false);
+            ShowDweller();
         }
 
         /// <summary>
@@ -186,13 +187,14 @@ namespace Fenvato.Forms
 
         /// <summary>
         /// A number field whose edits are handed to <paramref name="set"/>, named after its
-        /// caption: "Lunch boxes" gives lunchBoxesUpDown.
+        /// caption in camel case: "Lunch boxes" gives lunchBoxesUpDown.
         /// </summary>
         private NumericUpDown Number(LogicPanel panel, string caption, int row, int column, decimal minimum, decimal maximum, Action<decimal> set)
         {
             var upDown = Field(panel, caption, row, column, new NumericUpDown
             {
-                Name = char.ToLower(caption[0]) + caption.Substring(1).Replace(" b", "B").Replace(" ", "") + "UpDown",
+                Name = string.Concat(caption.Split(' ').Select((word, i) =>
+                    (i == 0 ? char.ToLower(word[0]) : char.ToUpper(word[0])) + word.Substring(1))) + "UpDown",
                 Minimum = minimum,
                 Maximum = maximum,
                 Width = column == 0 ? 90 : 50
