@@ -21,9 +21,9 @@ namespace Fenvato
 				{
 					// With no arguments, args[0] throws and the catch below opens the editor with
 					// no file.
-					var ext = Path.GetExtension(args[0]);
+					var ext = Path.GetExtension(args[0]).ToLowerInvariant();
 
-					// The extension check is case-sensitive, so ".SAV" opens an empty editor.
+					// The extension check ignores case, so ".SAV" opens the save too.
 					if (ext == ".sav" || ext == ".json")
 						Application.Run(new MainForm(args[0]));
 					else

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -14,14 +15,14 @@ namespace Fenvato.Tests
         /// <summary>
         /// DrawText on a new bitmap; the bitmap holds what it drew.
         /// </summary>
-        private static RectangleF Draw(DrawStringOverflowModes mode, string text, bool actuallyDraw, out Bitmap bitmap)
+        private static RectangleF Draw(DrawStringOverflowModes mode, string text, bool actuallyDraw, out Bitmap bitmap, float width = 120)
         {
             bitmap = new Bitmap(200, 60);
             using (var g = Graphics.FromImage(bitmap))
             using (var font = new Font(FontFamily.GenericSansSerif, 12, GraphicsUnit.Pixel))
             {
                 g.Clear(Color.White);
-                return g.DrawText(DrawStringMode.Normal, ContentAlignment.TopLeft, font, Brushes.Black, Box, text, mode, actuallyDraw);
+                return g.DrawText(DrawStringMode.Normal, ContentAlignment.TopLeft, font, Brushes.Black, new RectangleF(0, 0, width, Box.Height), text, mode, actuallyDraw);
             }
         }
 
@@ -63,6 +64,13 @@ namespace Fenvato.Tests
         }
 
         [Fact]
+        public void EllipsisModesPaintInABoxTooNarrowForTheDots()
+        {
+            Draw(DrawStringOverflowModes.Ellipsis, LongText, true, out _, 10);
+            Draw(DrawStringOverflowModes.SingleLineEllipsis, LongText, true, out _, 10);
+        }
+
+        [Fact]
         public void RoundedRectangleFallsBackToCapsuleAndRectangle()
         {
             var rect = new RectangleF(0, 0, 40, 20);
@@ -80,6 +88,37 @@ namespace Fenvato.Tests
             Assert.Equal(0xFF112233u, 0xFF112233u.ToColor().ToUIint32());
             Assert.Equal(Color.FromArgb(0x7F, 0x11, 0x22, 0x33).ToArgb(), 0x7F112233u.ToColor().ToArgb());
             Assert.Equal(0x05112233u, Color.FromArgb(0x05, 0x11, 0x22, 0x33).ToUIint32());
+        }
+
+        /// <summary>
+        /// A caption double-clicked as Windows does it: the message, the label's own copy of its
+        /// text to the clipboard, then the DoubleClick event.
+        /// </summary>
+        private class Caption : LogicLabel
+        {
+            public void DoubleClickIt()
+            {
+                var message = Message.Create(Handle, 0x0203, IntPtr.Zero, IntPtr.Zero);
+                WndProc(ref message);
+                Clipboard.SetText(Text);
+                OnDoubleClick(EventArgs.Empty);
+            }
+        }
+
+        [Fact]
+        public void LogicLabelPutsTheClipboardBackAfterADoubleClick()
+        {
+            using (var caption = new Caption { Text = "Caps" })
+            {
+                Clipboard.Clear();
+                caption.DoubleClickIt();
+
+                var note = new DataObject();
+                note.SetData("Fenvato.Tests.Note", "kept");
+                Clipboard.SetDataObject(note);
+                caption.DoubleClickIt();
+                Assert.Equal("kept", Clipboard.GetData("Fenvato.Tests.Note"));
+            }
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Threading;
 using System.Windows.Forms;
 using Fenvato.Controls;
@@ -35,6 +36,33 @@ namespace Fenvato.Tests
                 Assert.True(link.Visible);
                 Assert.Contains(Published, link.Text);
             }
+        }
+
+        /// <summary>
+        /// App asked afresh, in a domain of its own, with the update site at a port where nothing
+        /// listens.
+        /// </summary>
+        [Fact]
+        public void WithNoUpdateSiteCanConnectIsFalse()
+        {
+            var domain = AppDomain.CreateDomain("offline", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(AskWithNoSite);
+                Assert.Equal(false, domain.GetData("CanConnect"));
+                Assert.Equal("0.0.0", domain.GetData("UploadVersion"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void AskWithNoSite()
+        {
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+            AppDomain.CurrentDomain.SetData("CanConnect", App.CanConnect);
+            AppDomain.CurrentDomain.SetData("UploadVersion", App.UploadVersion.ToString());
         }
 
         [Fact]

@@ -236,6 +236,7 @@ namespace Fenvato.Controls
                                       new PointF(rect.X, rect.Y + source.Height) };
 
                 g.DrawImage(source, destPara, new Rectangle(0, 0, source.Width, source.Height), GraphicsUnit.Pixel, wmSettings);
+                wmSettings.Dispose();
             }
         }
 
@@ -300,7 +301,7 @@ namespace Fenvato.Controls
                 {
                     if (charsFit != text.Length)
                     {
-                        text = text.Substring(0, charsFit - 3) + "...";
+                        text = text.Substring(0, Math.Max(0, charsFit - 3)) + "...";
                         wasCut = true;
                     }
                     break;
@@ -333,7 +334,7 @@ namespace Fenvato.Controls
                     {
                         if (wasCut)
                             if (overflowMode == DrawStringOverflowModes.SingleLineEllipsis)
-                                text = text.Substring(0, text.Length - 3) + "...";
+                                text = text.Substring(0, Math.Max(0, text.Length - 3)) + "...";
                         strRect = ComputeDrawStringRectangle(align, rect, strSizeOverflow);
                         break;
                     }
@@ -390,9 +391,12 @@ namespace Fenvato.Controls
                         // goes under the main text.
                         var bground = new RectangleF(strRect.Location, strRect.Size);
                         bground.X -= 1;
-                        g.FillRectangle(new SolidBrush(Color.FromArgb(150, Color.Black)), bground.Scale(1));
-                        g.DrawString(text, font, new SolidBrush(Color.FromArgb(150, Color.Black)), new RectangleF(strRect.X - 1, strRect.Y - 1, strRect.Width, strRect.Height));
-                        g.DrawString(text, font, new SolidBrush(Color.FromArgb(150, Color.Black)), new RectangleF(strRect.X + 1, strRect.Y + 1, strRect.Width, strRect.Height));
+                        using (var shade = new SolidBrush(Color.FromArgb(150, Color.Black)))
+                        {
+                            g.FillRectangle(shade, bground.Scale(1));
+                            g.DrawString(text, font, shade, new RectangleF(strRect.X - 1, strRect.Y - 1, strRect.Width, strRect.Height));
+                            g.DrawString(text, font, shade, new RectangleF(strRect.X + 1, strRect.Y + 1, strRect.Width, strRect.Height));
+                        }
                         break;
                 }
                 // Main text is drawn last so it sits over any emboss or backdrop.
@@ -500,10 +504,12 @@ namespace Fenvato.Controls
 
             for (int i = size - 1; i >= 0; i -= 1)
             {
-                g.DrawPath(new Pen(Color.FromArgb(intensity - distance * i, Color.DimGray)), pth);
+                using (var pen = new Pen(Color.FromArgb(intensity - distance * i, Color.DimGray)))
+                    g.DrawPath(pen, pth);
 
                 pth.Scale(-1);
             }
+            pth.Dispose();
         }
 
         public static void DrawPathShadow(this Graphics g, RectangleF rect, int size)
@@ -514,6 +520,7 @@ namespace Fenvato.Controls
             GraphicsPath path = new GraphicsPath();
             path.AddRectangle(rect);
             DrawPathShadow(g, path, size);
+            path.Dispose();
         }
 
         public enum DrawGradientTypes : byte
@@ -536,6 +543,7 @@ namespace Fenvato.Controls
             GraphicsPath p = new GraphicsPath();
             p.AddRectangle(path);
             DrawGradientPath(g, p, type);
+            p.Dispose();
         }
 
         /// <summary>
@@ -562,6 +570,7 @@ namespace Fenvato.Controls
                 default: br = new LinearGradientBrush(new PointF(bnds.X, bnds.Bottom), new PointF(bnds.X, bnds.Top), Color.FromArgb(0, 255, 255, 255), Color.FromArgb(100, 255, 255, 255)); break;
             }
             g.FillPath(br, path);
+            br.Dispose();
         }
 
         /// <summary>
@@ -576,6 +585,7 @@ namespace Fenvato.Controls
             GraphicsPath p = new GraphicsPath();
             p.AddRectangle(path);
             DrawGradientPath(g, p, topColor, bottomColor);
+            p.Dispose();
         }
 
         /// <summary>
@@ -591,6 +601,7 @@ namespace Fenvato.Controls
             // Both gradient points share x, so the blend is purely vertical across the bounds.
             var br = new LinearGradientBrush(new PointF(bnd.X, bnd.Y), new PointF(bnd.X, bnd.Bottom), topColor, bottomColor);
             g.FillPath(br, path);
+            br.Dispose();
         }
 
         /// <summary>
@@ -619,8 +630,10 @@ namespace Fenvato.Controls
             // below the top. The path is first filled solid with topcolor, and the gradient is
             // painted over that.
             LinearGradientBrush gbrTop = new LinearGradientBrush(new PointF(bnd.X, bnd.Y + p * bnd.Height), new PointF(bnd.X, bnd.Bottom), topcolor, bottomcolor);
-            g.FillPath(new SolidBrush(topcolor), path);
+            using (var top = new SolidBrush(topcolor))
+                g.FillPath(top, path);
             g.FillPath(gbrTop, path);
+            gbrTop.Dispose();
         }
 
         /// <summary>

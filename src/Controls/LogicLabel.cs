@@ -12,7 +12,7 @@ namespace Fenvato.Controls
         #endregion
         #region field(s)
 
-        private string _clipboardText;
+        private IDataObject _clipboardData;
 
         #endregion
 
@@ -32,25 +32,29 @@ namespace Fenvato.Controls
 
         protected override void OnDoubleClick(System.EventArgs e)
         {
-            // Puts the saved text back, then forgets it so a later double-click never reuses a
+            // Puts the saved clipboard back, then forgets it so a later double-click never reuses a
             // stale value. With nothing saved the clipboard is left as it is.
-            if (!string.IsNullOrEmpty(_clipboardText)) Clipboard.SetData(DataFormats.Text, _clipboardText);
-            _clipboardText = null;
+            if (_clipboardData?.GetFormats().Length > 0) Clipboard.SetDataObject(_clipboardData, true);
+            _clipboardData = null;
             base.OnDoubleClick(e);
         }
 
         protected override void WndProc(ref Message m)
         {
-            // With copying off, the clipboard text is read as this message arrives, before base
-            // processing. OnDoubleClick can then write it back.
+            // With copying off, a copy of the clipboard, in every format it holds, is taken as this
+            // message arrives, before base processing. OnDoubleClick can then write it back.
             if (!CopyTextOnDoubleClick)
             {
                 switch (m.Msg)
                 {
                     case WmLButtonClick :
                         IDataObject dataObject = Clipboard.GetDataObject();
-                        if (dataObject.GetDataPresent(DataFormats.Text))
-                            _clipboardText = (string)dataObject.GetData(DataFormats.Text);
+                        if (dataObject != null)
+                        {
+                            _clipboardData = new DataObject();
+                            foreach (string format in dataObject.GetFormats(false))
+                                _clipboardData.SetData(format, dataObject.GetData(format));
+                        }
                         break;
                 }
             }

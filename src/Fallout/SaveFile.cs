@@ -46,7 +46,7 @@ namespace Fenvato.Fallout {
 
         public void Save(string file)
         {
-            var ext = System.IO.Path.GetExtension(file);
+            var ext = System.IO.Path.GetExtension(file)?.ToLowerInvariant();
             try
             {
                 // These run before the document is serialized below, so whatever they write into
@@ -54,7 +54,7 @@ namespace Fenvato.Fallout {
                 SaveResources();
                 SaveDwellers();
 
-                // The extension comparison is case-sensitive. Any other extension writes nothing,
+                // The extension comparison ignores case. Any other extension writes nothing,
                 // but SaveSave still fires.
                 switch (ext)
                 {
@@ -100,7 +100,7 @@ namespace Fenvato.Fallout {
             if (!File.Exists(file))
                 return;
 
-            var ext = System.IO.Path.GetExtension(file);
+            var ext = System.IO.Path.GetExtension(file).ToLowerInvariant();
             try
             {
                 var json = File.ReadAllText(file);

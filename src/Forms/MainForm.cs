@@ -226,20 +226,14 @@ namespace Fenvato.Forms
         /// </summary>
         private void CheckForUpdate()
         {
-            try
-            {
-                var published = App.UploadVersion;
-                if (published > App.CurrentVersion)
-                    BeginInvoke(new Action(() =>
-                    {
-                        updateLink.Text = "Version " + published + " is available";
-                        updateLink.Visible = true;
-                    }));
-            }
-            catch (TypeInitializationException)
-            {
-                // App could not reach the update site: the editor works as before.
-            }
+            // With no update site the published version is 0.0.0, so the link stays hidden.
+            var published = App.UploadVersion;
+            if (published > App.CurrentVersion)
+                BeginInvoke(new Action(() =>
+                {
+                    updateLink.Text = "Version " + published + " is available";
+                    updateLink.Visible = true;
+                }));
         }
 
         private void OnOpen(object sender, EventArgs e)

@@ -9,16 +9,16 @@ namespace Fenvato.Utilities
 		////////////////////////////////////////////////////////////
 		private static readonly WebRequest Request = WebRequest.Create("http://updates.example/");
 		/// <summary>
-		/// The request runs once, when App is first touched. If it throws, every later use of App
-		/// throws TypeInitializationException.
+		/// The request runs once, when App is first touched. With no answer it is null, and an
+		/// error status keeps the error's response, so CanConnect is false for both.
 		/// </summary>
-		private static readonly HttpWebResponse Response = (HttpWebResponse)Request.GetResponse();
+		private static readonly HttpWebResponse Response = GetResponse();
 
 		/// <summary>
 		/// This reflects the single startup response and is never refreshed.
 		/// </summary>
 		public static bool CanConnect
-			{ get => Response.StatusCode == HttpStatusCode.OK; }
+			{ get => Response?.StatusCode == HttpStatusCode.OK; }
 
 		/// <summary>
 		/// Each read downloads again and parses the body as a version. Returns 0.0.0 when
@@ -29,5 +29,12 @@ namespace Fenvato.Utilities
 
 		public static SemVer CurrentVersion
 			{ get => new SemVer(Application.ProductVersion); }
+
+		////////////////////////////////////////////////////////////
+		private static HttpWebResponse GetResponse()
+		{
+			try { return (HttpWebResponse)Request.GetResponse(); }
+			catch (WebException ex) { return ex.Response as HttpWebResponse; }
+		}
 	}
 }
