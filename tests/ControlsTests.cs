@@ -13,16 +13,16 @@ namespace Fenvato.Tests
         private static readonly RectangleF Box = new RectangleF(0, 0, 120, 25);
 
         /// <summary>
-        /// DrawText on a new bitmap; the bitmap holds what it drew.
+        /// DrawText in Box, or a box of the given width, on a new bitmap; the bitmap holds what it drew.
         /// </summary>
-        private static RectangleF Draw(DrawStringOverflowModes mode, string text, bool actuallyDraw, out Bitmap bitmap, float width = 120)
+        private static RectangleF Draw(DrawStringOverflowModes mode, string text, bool actuallyDraw, out Bitmap bitmap, float? width = null)
         {
             bitmap = new Bitmap(200, 60);
             using (var g = Graphics.FromImage(bitmap))
             using (var font = new Font(FontFamily.GenericSansSerif, 12, GraphicsUnit.Pixel))
             {
                 g.Clear(Color.White);
-                return g.DrawText(DrawStringMode.Normal, ContentAlignment.TopLeft, font, Brushes.Black, new RectangleF(0, 0, width, Box.Height), text, mode, actuallyDraw);
+                return g.DrawText(DrawStringMode.Normal, ContentAlignment.TopLeft, font, Brushes.Black, new RectangleF(Box.Location, new SizeF(width ?? Box.Width, Box.Height)), text, mode, actuallyDraw);
             }
         }
 
