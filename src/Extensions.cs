@@ -13,19 +13,19 @@ namespace Fenvato
 			// The uint goes through hex text so its 32 bits land unchanged in a signed int. For
 			// example, 0xFF112233 becomes "FF112233", which parses to -15654349, so alpha stays
 			// 0xFF.
-			var bytes = dec.ToString("X");
-			var value = int.Parse(bytes, NumberStyles.HexNumber);
+			var hex = dec.ToString("X");
+			var value = int.Parse(hex, NumberStyles.HexNumber);
 			return Color.FromArgb(value);
 		}
 
 		////////////////////////////////////////////////////////////
-		public static uint ToUIint32(this Color color)
+		public static uint ToUInt32(this Color color)
 		{
 			// This is the reverse of ToColor. A negative ARGB int prints as eight hex digits and
 			// parses back as the same bits in a uint.
 			var argb = color.ToArgb();
-			var bytes = argb.ToString("X");
-			return uint.Parse(bytes, NumberStyles.HexNumber);
+			var hex = argb.ToString("X");
+			return uint.Parse(hex, NumberStyles.HexNumber);
 		}
 
 		////////////////////////////////////////////////////////////

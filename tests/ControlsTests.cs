@@ -85,9 +85,9 @@ namespace Fenvato.Tests
         [Fact]
         public void ColoursSurviveTheRoundTripThroughUint()
         {
-            Assert.Equal(0xFF112233u, 0xFF112233u.ToColor().ToUIint32());
+            Assert.Equal(0xFF112233u, 0xFF112233u.ToColor().ToUInt32());
             Assert.Equal(Color.FromArgb(0x7F, 0x11, 0x22, 0x33).ToArgb(), 0x7F112233u.ToColor().ToArgb());
-            Assert.Equal(0x05112233u, Color.FromArgb(0x05, 0x11, 0x22, 0x33).ToUIint32());
+            Assert.Equal(0x05112233u, Color.FromArgb(0x05, 0x11, 0x22, 0x33).ToUInt32());
         }
 
         /// <summary>

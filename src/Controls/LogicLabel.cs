@@ -7,7 +7,7 @@ namespace Fenvato.Controls
     {
         #region mouse events
 
-        private const int WmLButtonClick = 0x0203;
+        private const int WmLButtonDblClk = 0x0203;
 
         #endregion
         #region field(s)
@@ -47,7 +47,7 @@ namespace Fenvato.Controls
             {
                 switch (m.Msg)
                 {
-                    case WmLButtonClick :
+                    case WmLButtonDblClk :
                         IDataObject dataObject = Clipboard.GetDataObject();
                         if (dataObject != null)
                         {
