@@ -227,8 +227,7 @@ namespace Fenvato.Controls
                 // The default ColorMatrix is identity; Matrix33 scales alpha only, e.g. 40 percent
                 // multiplies every pixel's alpha by 0.4.
                 var colorMatrix = new ColorMatrix() { Matrix33 = (opacityPercent / 100.0F) };
-                ColorMatrix matrix = colorMatrix;
-                wmSettings.SetColorMatrix(matrix);
+                wmSettings.SetColorMatrix(colorMatrix);
 
                 // Destination corners top left, top right and bottom left. The image keeps its own
                 // pixel size, placed at rect's location.

@@ -16,8 +16,7 @@ namespace Fenvato.Utilities
 			Patch     = 0;
 			Extension = string.Empty;
 
-			var ary = verString.ToCharArray();
-			var dots = ary.Count(x => x == '.');
+			var dots = verString.Count(x => x == '.');
 
 			if (dots >= 2)
 			{
